@@ -109,6 +109,24 @@ public class MenuManager : MonoBehaviour, IListener {
         GameManager.Instance.Pause ();
     }
 
+    public void Hint () {
+        // With no hint left nothing happens; else one is used to highlight a linkable pair.
+        if (GameManager.Instance.HintLeft <= 0)
+            return;
+        SoundManager.PlaySfx (SoundManager.instance.soundClick);
+        GameManager.Instance.HintLeft--;
+        HandleGameplay.Instance.CheckHint ();
+    }
+
+    public void Swap () {
+        if (GameManager.Instance.SwapLeft <= 0)
+            return;
+        SoundManager.PlaySfx (SoundManager.instance.soundClick);
+        GameManager.Instance.SwapLeft--;
+        GUI_CantLinkItems.SetActive (false);
+        HandleGameplay.Instance.Swap ();
+    }
+
     public void TurnMusic () {
         SoundManager.PlaySfx (SoundManager.instance.soundClick);
         // Flips the saved flag and applies the icon and volume in the same step, so they stay in

@@ -1,0 +1,118 @@
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+/// <summary>
+/// The host's part: starts on the home scene, runs the typed commands (click NAME, pick ROW COL,
+/// wait SECONDS) and prints the screen after each.
+/// </summary>
+public static class Game
+{
+    public const float Step = 0.05f;
+
+    public static void Start(int? seed)
+    {
+        Scenes.Register();
+        if (seed.HasValue)
+            UnityEngine.Random.InitState(seed.Value);
+        SceneManager.LoadScene("home");
+        EngineHost.Frame(Step);
+        EngineHost.Frame(Step);
+    }
+
+    /// <summary>
+    /// Runs one command and a frame, and returns the screen; an unknown command or name changes
+    /// nothing and says so.
+    /// </summary>
+    public static string Run(string command)
+    {
+        string[] words = command.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        string verb = words.Length > 0 ? words[0] : "";
+        if (verb == "click" && words.Length == 2)
+        {
+            Button button = UnityEngine.Object.FindObjectsOfType<Button>().FirstOrDefault(b => b.enabled && b.name == words[1]);
+            if (button == null)
+                return "no button named " + words[1];
+            button.onClick.Invoke();
+        }
+        else if (verb == "pick" && words.Length == 3 && int.TryParse(words[1], out int row) && int.TryParse(words[2], out int column))
+        {
+            OnetItem[,] board = Board();
+            OnetItem tile = board != null && row >= 0 && column >= 0 && row < board.GetLength(0) && column < board.GetLength(1) ? board[row, column] : null;
+            if (tile == null || !tile.GetComponent<Button>().enabled)
+                return "no tile at " + row + " " + column;
+            tile.GetComponent<Button>().onClick.Invoke();
+        }
+        else if (verb == "wait" && words.Length == 2 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds))
+        {
+            for (int i = 0; i < Mathf.RoundToInt(seconds / Step); i++)
+                EngineHost.Frame(Step);
+        }
+        else
+        {
+            return "unknown command: " + command;
+        }
+        EngineHost.Frame(Step);
+        return Screen();
+    }
+
+    /// <summary>
+    /// The tiles left on the active level, by the grid cell that each stands on.
+    /// </summary>
+    public static OnetItem[,] Board()
+    {
+        HandleGameplay level = HandleGameplay.Instance;
+        if (!level || !level.gameObject.activeInHierarchy)
+            return null;
+        GridLayoutGroup grid = level.gridLayout;
+        int rows = level.matrixSize == HandleGameplay.MatrixSize.Large ? MatrixDefault.LargeRow
+            : level.matrixSize == HandleGameplay.MatrixSize.Medium ? MatrixDefault.MediumRow
+            : level.matrixSize == HandleGameplay.MatrixSize.Small ? MatrixDefault.SmallRow : level.rowItems;
+        var board = new OnetItem[rows, grid.constraintCount];
+        foreach (OnetItem tile in level.onetItems)
+        {
+            Vector3 offset = tile.transform.position - level.transform.position;
+            int row = Mathf.RoundToInt(-offset.y / (grid.cellSize.y + grid.spacing.y));
+            int column = Mathf.RoundToInt(offset.x / (grid.cellSize.x + grid.spacing.x));
+            if (row >= 0 && row < rows && column >= 0 && column < grid.constraintCount)
+                board[row, column] = tile;
+        }
+        return board;
+    }
+
+    /// <summary>
+    /// The active panels and texts, the board (tile ID, L locked, * explosion, H hint pair, ..
+    /// empty) and the round's figures.
+    /// </summary>
+    public static string Screen()
+    {
+        var screen = new StringBuilder();
+        screen.AppendLine("panels: " + string.Join(" ", Scenes.Panels.Where(panel => panel.activeInHierarchy).Select(panel => panel.name)));
+        foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>())
+            screen.AppendLine("text " + text.name + ": " + text.text);
+        OnetItem[,] board = Board();
+        for (int row = 0; board != null && row < board.GetLength(0); row++)
+        {
+            for (int column = 0; column < board.GetLength(1); column++)
+            {
+                OnetItem tile = board[row, column];
+                string cell = tile == null ? ".." : tile.ID.ToString("00")
+                    + (tile.lockedObj.activeSelf ? "L" : "") + (tile.explosionObject.activeSelf ? "*" : "")
+                    + (tile == HandleGameplay.Instance.hint1 || tile == HandleGameplay.Instance.hint2 ? "H" : "");
+                screen.Append(cell.PadRight(5));
+            }
+            screen.AppendLine();
+        }
+        GameManager game = GameManager.Instance;
+        if (game)
+            screen.AppendLine(string.Format(CultureInfo.InvariantCulture,
+                "{0} level {1}/{2} score {3} best {4} hints {5} swaps {6} time {7:0.0}/{8:0} combo {9} state {10}",
+                game.GameMode, game.CurrentLevel, game.TotalLevel, game.Score, game.BestScore, game.HintLeft,
+                game.SwapLeft, game.time, game.Timer, game.Combo, game.State));
+        return screen.ToString();
+    }
+}

@@ -34,9 +34,9 @@ public class GameMode_Classic : MonoBehaviour, IListener
 
     void CheckLevel()
     {
-        // Reach starts at 1, so level 1 maps to index 0; the upper clamp bound is Levels.Length,
-        // one past the last index, so a stored level above the count is not kept in range.
-        int index = Mathf.Clamp(GameManager.Instance.CurrentLevel - 1, 0, Levels.Length);
+        // Reach starts at 1, so level 1 maps to index 0; a stored level above the count opens the
+        // last level.
+        int index = Mathf.Clamp(GameManager.Instance.CurrentLevel - 1, 0, Levels.Length - 1);
         Levels[index].gameObject.SetActive(true);
     }
 

@@ -302,9 +302,9 @@ public class HandleGameplay : MonoBehaviour, IListener
         }
         else
         {
-            // The count has to be listHalf.Count / onetItems.Count / 2 − listHalf.Count at the
-            // start; the loop re-evaluates it while listHalf grows.
-            for (int i = 0; i < ((onetItems.Count / 2) - listHalf.Count); i++)
+            // The count is onetItems.Count / 2 − listHalf.Count, taken once before listHalf grows.
+            int newSize = (onetItems.Count / 2) - listHalf.Count;
+            for (int i = 0; i < newSize; i++)
             {
                 int sp = UnityEngine.Random.Range(0, newItems.Count);
                 Item it = new Item();

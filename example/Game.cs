@@ -85,8 +85,8 @@ public static class Game
     }
 
     /// <summary>
-    /// The active panels and texts, the board (tile ID, L locked, * explosion, H hint pair, ..
-    /// empty) and the round's figures.
+    /// The active panels and texts, the board (tile ID, L locked, * explosion, H playing the hint,
+    /// .. empty) and the round's figures.
     /// </summary>
     public static string Screen()
     {
@@ -102,7 +102,7 @@ public static class Game
                 OnetItem tile = board[row, column];
                 string cell = tile == null ? ".." : tile.ID.ToString("00")
                     + (tile.lockedObj.activeSelf ? "L" : "") + (tile.explosionObject.activeSelf ? "*" : "")
-                    + (tile == HandleGameplay.Instance.hint1 || tile == HandleGameplay.Instance.hint2 ? "H" : "");
+                    + (tile.anim.lastTrigger == "hint" ? "H" : "");
                 screen.Append(cell.PadRight(5));
             }
             screen.AppendLine();

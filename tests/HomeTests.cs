@@ -33,6 +33,7 @@ public class HomeTests
         Play.Home();
         Play.Do("click Music", "click Sound", "click Facebook");
         Assert.Equal(0, SoundManager.MusicVolume);
+        Assert.True(Music().isPlaying);
         Assert.Equal(0, Music().volume);
         Assert.Equal("click", Effects().lastOneShot.name);
         Assert.Equal(0, Effects().lastOneShotVolume);

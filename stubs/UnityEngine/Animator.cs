@@ -36,11 +36,6 @@ namespace UnityEngine
             bools[name] = value;
         }
 
-        public bool GetBool(string name)
-        {
-            return bools.TryGetValue(name, out bool value) && value;
-        }
-
         void Update()
         {
             for (int i = 0; i < pending.Count; i++)

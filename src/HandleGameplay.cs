@@ -655,6 +655,7 @@ public class HandleGameplay : MonoBehaviour, IListener
         // A zero wait still defers Correct to the next frame, so onetItems is not changed while it
         // is being looped over.
         yield return new WaitForSeconds(0);
+        if (item.enabled == false) yield break;
         item.Correct(true);
     }
 }

@@ -242,6 +242,23 @@ public class LinkTests
     }
 
     [Fact]
+    public void AnExplosionTilePickedFirstScoresEachTileOfItsKindOnce()
+    {
+        Play.Home();
+        Play.Start("Arcade", "Explosion");
+        Play.Distinct();
+        Play.Kind(0, 0, 1, explosion: true);
+        Play.Kind(0, 1, 1);
+        Play.Kind(2, 2, 1);
+        Play.Kind(3, 4, 1);
+        Play.Link(0, 0, 0, 1);
+        Play.Do("wait 0.1");
+        Assert.Null(Play.At(2, 2));
+        Assert.Null(Play.At(3, 4));
+        Assert.Equal(10 + 10 + 20 + 20, GameManager.Instance.Score);
+    }
+
+    [Fact]
     public void TilesSlideTowardTheLevelsGravity()
     {
         Play.Home();

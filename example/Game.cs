@@ -85,8 +85,9 @@ public static class Game
     }
 
     /// <summary>
-    /// The active panels and texts, the board (tile ID, L locked, * explosion, H playing the hint,
-    /// .. empty) and the round's figures.
+    /// The active panels and texts, the switches' icons, the volumes, the lit stars and the fills of
+    /// the star bar and the combo gauge, the board (tile ID, L locked, * explosion, H playing the
+    /// hint, .. empty) and the round's figures.
     /// </summary>
     public static string Screen()
     {
@@ -94,6 +95,22 @@ public static class Game
         screen.AppendLine("panels: " + string.Join(" ", Scenes.Panels.Where(panel => panel.activeInHierarchy).Select(panel => panel.name)));
         foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>())
             screen.AppendLine("text " + text.name + ": " + text.text);
+        foreach (Button button in UnityEngine.Object.FindObjectsOfType<Button>())
+            if (button.GetComponent<Image>() is Image icon && icon.sprite)
+                screen.AppendLine("icon " + button.name + ": " + icon.sprite.name);
+        foreach (AudioSource music in UnityEngine.Object.FindObjectsOfType<AudioSource>().Where(source => source.isPlaying))
+            screen.AppendLine(string.Format(CultureInfo.InvariantCulture, "volume {0}: {1}", music.clip.name, music.volume));
+        screen.AppendLine("volume sound: " + SoundManager.SoundVolume.ToString(CultureInfo.InvariantCulture));
+        screen.AppendLine("volume listener: " + AudioListener.volume.ToString(CultureInfo.InvariantCulture));
+        UI_StarsManager stars = UnityEngine.Object.FindObjectOfType<UI_StarsManager>();
+        if (stars)
+        {
+            screen.AppendLine("lit Stars: " + stars.numberStar);
+            screen.AppendLine("fill StarBar: " + stars.StarBar.localScale.x.ToString("0.0", CultureInfo.InvariantCulture));
+        }
+        Combo combo = UnityEngine.Object.FindObjectOfType<Combo>();
+        if (combo)
+            screen.AppendLine("fill " + combo.circleTimer.name + ": " + combo.circleTimer.fillAmount.ToString("0.0", CultureInfo.InvariantCulture));
         OnetItem[,] board = Board();
         for (int row = 0; board != null && row < board.GetLength(0); row++)
         {

@@ -38,6 +38,7 @@ public class HomeTests
         Assert.Equal("click", Effects().lastOneShot.name);
         Assert.Equal(0, Effects().lastOneShotVolume);
         Assert.Equal("musicOff", UnityEngine.Object.FindObjectOfType<HomeMenu>().Music.sprite.name);
+        Assert.Contains("icon Music: musicOff\nicon Sound: soundOff\nvolume music: 0\nvolume sound: 0\n", Play.Screen.Replace("\r", ""));
 
         Play.Open("Classic", "ClassicEasy");
         Assert.Equal(0, Music().volume);
@@ -47,6 +48,7 @@ public class HomeTests
         Assert.Equal("soundOn", MenuManager.Instance.Sound.sprite.name);
         Assert.Equal("pick", Effects().lastOneShot.name);
         Assert.Equal(1, Effects().lastOneShotVolume);
+        Assert.Contains("icon Sound: soundOn\nvolume music: 1\nvolume sound: 1\nvolume listener: 1\n", Play.Screen.Replace("\r", ""));
     }
 
     static AudioSource Music() => UnityEngine.Object.FindObjectsOfType<AudioSource>().Single(source => source.loop);

@@ -38,7 +38,6 @@ public class Combo : MonoBehaviour {
 
 			if(GameManager.Instance.Combo > currentCombo)
 			{
-				currentCombo = GameManager.Instance.Combo;
 				// Restarting the clock refills the gauge on each rise.
 				time = 0f;
 				anim.SetTrigger("combo");
@@ -53,6 +52,8 @@ public class Combo : MonoBehaviour {
 			{
 				GameManager.Instance.Combo = 0;
 			}
+			// Taken after any reset, so a combo that starts again from 0 is a rise.
+			currentCombo = GameManager.Instance.Combo;
 		}
 	}
 }

@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -285,13 +286,13 @@ public class HandleGameplay : MonoBehaviour, IListener
 
             if (ArcadeExplosionItemsLockedCouple > 0)
             {
-                // Each locked tile copies a random tile already in listFull, so its ID always has
-                // another tile to match.
+                // The first locked tile of each couple copies a random tile already in listFull and
+                // the second copies the first, so every ID keeps an even count.
                 int locked = ArcadeExplosionItemsLockedCouple * 2;
                 for (int i = 0; i < locked; i++)
                 {
                     Item obj = new Item();
-                    Item pickone = listFull[UnityEngine.Random.Range(0, listFull.Count)];
+                    Item pickone = listFull[i % 2 == 0 ? UnityEngine.Random.Range(0, listFull.Count) : listFull.Count - 1];
                     obj = pickone;
                     obj.isLocked = true;
                     obj.isExplosion = false;
@@ -443,7 +444,7 @@ public class HandleGameplay : MonoBehaviour, IListener
     #region Skills
     /// <summary>
     /// Reshuffles the tiles, keeping their locked and explosion state, until at least one pair can
-    /// be linked. It never ends if no linkable layout exists.
+    /// be linked. It stops once no two tiles share an ID, as no layout can link them then.
     /// </summary>
     public void Swap()
     {
@@ -490,7 +491,7 @@ public class HandleGameplay : MonoBehaviour, IListener
                 }
             }
         }
-        while (available == false);
+        while (available == false && onetItems.GroupBy(obj => obj.ID).Any(kind => kind.Count() > 1));
 
         startItem = null;
     }

@@ -458,7 +458,7 @@ public class OnetItem : MonoBehaviour, IListener {
                     if (CheckLine3 (Vector2.down, checkHint, isSearch)) {
                         return true;
                     }
-                    return false;
+                    continue;
                 }
 
                 if (HandleGameplay.Instance.startItem.transform.position.y > x.y) {
@@ -487,7 +487,7 @@ public class OnetItem : MonoBehaviour, IListener {
                     if (CheckLine3 (Vector2.left, checkHint, isSearch)) {
                         return true;
                     }
-                    return false;
+                    continue;
                 }
 
                 if (HandleGameplay.Instance.startItem.transform.position.x > x.x)

@@ -81,6 +81,14 @@ public class LinkTests
         Assert.InRange(gauge.circleTimer.fillAmount, 0.4f, 0.6f);
         Play.Do("wait 1.2");
         Assert.Equal(0, GameManager.Instance.Combo);
+
+        Play.Link(0, 4, 0, 5);
+        Play.Do("wait 1");
+        Assert.Equal(1, GameManager.Instance.Combo);
+        Play.Do("pick 2 0", "pick 2 0");
+        Play.Link(1, 0, 1, 1);
+        Assert.Equal(1, GameManager.Instance.Combo);
+        Assert.True(gauge.circleTimer.fillAmount > 0.9f);
     }
 
     [Fact]
@@ -138,6 +146,11 @@ public class LinkTests
         Play.DeadEnd();
         Play.Do("click Swap");
         Assert.False(Play.Linkable());
+
+        GameManager.Instance.SwapLeft = 1;
+        Play.Distinct();
+        Play.Do("click Swap");
+        Assert.Equal(0, GameManager.Instance.SwapLeft);
     }
 
     [Fact]
@@ -172,6 +185,29 @@ public class LinkTests
         Assert.True(Play.Shown("GUI_OutOfSwap"));
         Assert.False(Play.Shown("GUI_UI"));
         Assert.Equal(GameManager.GameState.GameOver, GameManager.Instance.State);
+    }
+
+    [Fact]
+    public void APairLinkedOnlyPastTheFirstTurnIsNoDeadEnd()
+    {
+        Play.Home();
+        Play.Start("Classic", "ClassicEasy");
+        Play.Distinct();
+        Play.Kind(0, 0, 1);
+        Play.Kind(1, 0, 1);
+        Play.Link(0, 0, 1, 0);
+        Play.Kind(1, 1, 2);
+        Play.Kind(1, 2, 2);
+        Play.Link(1, 1, 1, 2);
+        Play.Kind(0, 3, 3);
+        Play.Kind(0, 4, 3);
+        Play.Link(0, 3, 0, 4);
+        Play.Kind(2, 0, 4);
+        Play.Kind(1, 4, 4);
+        Play.Do("wait 1");
+        Assert.False(Play.Shown("GUI_CantLinkItems"));
+        Play.Link(2, 0, 1, 4);
+        Assert.Null(Play.At(1, 4));
     }
 
     [Fact]
@@ -221,6 +257,7 @@ public class LinkTests
     {
         Play.Home();
         Play.Start("Arcade", "Explosion");
+        Assert.All(Level.onetItems.GroupBy(tile => tile.ID), kind => Assert.Equal(0, kind.Count() % 2));
         Play.Distinct();
         Play.Kind(0, 0, 1, locked: true);
         Play.Kind(0, 1, 1);

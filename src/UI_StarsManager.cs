@@ -7,12 +7,12 @@ public class UI_StarsManager : MonoBehaviour, IListener {
     public Color colorDisable, colorEnable;
     public Transform StarBar;
     public float percent;
-    private int offet;
+    private int offset;
     public int swapRewardIf3Stars = 1;
     [Tooltip("This value mul with the number of onet item")]
     public int hard = 15;
     public float speed = 10f;
-    private int maxPoint = 2147483647;
+    private int maxPoint = int.MaxValue;
     void Start()
     {
         Star3.color = Star2.color = Star1.color = colorDisable;
@@ -25,7 +25,7 @@ public class UI_StarsManager : MonoBehaviour, IListener {
 
         // Eases toward this round's score over maxPoint, clamped to 0..1; before IPlay maxPoint is
         // int.MaxValue, keeping it near zero.
-        percent = Mathf.Lerp(StarBar.localScale.x,Mathf.Clamp01((GameManager.Instance.Score - offet) / (float)maxPoint),speed * Time.deltaTime);
+        percent = Mathf.Lerp(StarBar.localScale.x,Mathf.Clamp01((GameManager.Instance.Score - offset) / (float)maxPoint),speed * Time.deltaTime);
         StarBar.localScale = new Vector3(percent, StarBar.localScale.y, StarBar.localScale.z);
         
         CheckStar();
@@ -54,7 +54,7 @@ public class UI_StarsManager : MonoBehaviour, IListener {
     public void IPlay()
     {
         // Only points scored after this count toward the bar.
-        offet = GameManager.Instance.Score;
+        offset = GameManager.Instance.Score;
         // Example: 40 items with hard 15 gives maxPoint 600.
         maxPoint = HandleGameplay.Instance.onetItems.Count * hard;
         Debug.Log(maxPoint);

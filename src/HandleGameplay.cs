@@ -82,7 +82,7 @@ public class HandleGameplay : MonoBehaviour, IListener
 
     #region Showup
     private float timeShowUp = 0;
-    private int i;
+    private int showUpIndex;
     private bool allowShowup = false;
     #endregion
 
@@ -136,7 +136,7 @@ public class HandleGameplay : MonoBehaviour, IListener
 
         for (int i = 0; i < itemCount; i++)
         {
-            GameObject go = (GameObject)Instantiate(onetObj, transform);
+            GameObject go = Instantiate(onetObj, transform);
             go.transform.localScale = Vector3.one;
         }
         Points = new List<Vector2>();
@@ -182,11 +182,11 @@ public class HandleGameplay : MonoBehaviour, IListener
         if (allowShowup == false) return;
         if (timeShowUp < showUpDelay) return;
         timeShowUp = 0;
-        onetItems[i].ShowUp();
-        onetItems[onetItems.Count - i - 1].ShowUp();
-        i++;
+        onetItems[showUpIndex].ShowUp();
+        onetItems[onetItems.Count - showUpIndex - 1].ShowUp();
+        showUpIndex++;
         // With an odd count the middle cell is never revealed here.
-        if (i >= onetItems.Count / 2)
+        if (showUpIndex >= onetItems.Count / 2)
         {
             allowShowup = false;
             MenuManager.Instance.FinishInit();
@@ -291,9 +291,7 @@ public class HandleGameplay : MonoBehaviour, IListener
                 int locked = ArcadeExplosionItemsLockedCouple * 2;
                 for (int i = 0; i < locked; i++)
                 {
-                    Item obj = new Item();
-                    Item pickone = listFull[i % 2 == 0 ? UnityEngine.Random.Range(0, listFull.Count) : listFull.Count - 1];
-                    obj = pickone;
+                    Item obj = listFull[i % 2 == 0 ? UnityEngine.Random.Range(0, listFull.Count) : listFull.Count - 1];
                     obj.isLocked = true;
                     obj.isExplosion = false;
                     listFull.Add(obj);

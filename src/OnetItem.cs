@@ -231,7 +231,7 @@ public class OnetItem : MonoBehaviour, IListener {
         pointLine1 = 0;
         // The first leg starts at this tile. pointLine1 ends up as the number of free cells along
         // it, and those cells are the candidate turn points.
-        RaycastHit2D hit = Physics2D.Raycast ((Vector2) transform.position, direction);
+        RaycastHit2D hit = Physics2D.Raycast (transform.position, direction);
 
         //CHECK IF THERE IS ANOTHER ITEM THAT BORDER THE CURRENT ONE
         if (hit) {
